@@ -1,68 +1,23 @@
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
+// The scenes are laid out as the example lays them out.
 public class GameTests : Host
 {
 	GameController game;
-	List<GameObject> obstacles = new List<GameObject>();
 
-	void Managers()
-	{
-		Make("GameManager").AddComponent<GameManager>();
-		GameObject sound = Make("SoundManager");
-		sound.AddComponent<AudioSource>();
-		sound.AddComponent<SoundManager>();
-	}
-
-	void Level()
-	{
-		game = Make("Game").AddComponent<GameController>();
-		game.levelCompletedSound1 = new AudioClip { name = "levelCompletedSound1" };
-		Make("currentScore").AddComponent<Text>();
-		Make("levelNumber").AddComponent<Text>();
-		Make("secondChance");
-	}
-
-	void LevelCompleted()
-	{
-		foreach (string name in new[] { "TextLevelCompleted", "TextScoreResult", "TextBestResult", "deathTimes" }) {
-			Make(name).AddComponent<Text>();
-		}
-		Make("Label", Make("ButtonPlay").AddComponent<Button>().gameObject).AddComponent<Text>();
-		Make("LevelCompletedController").AddComponent<LevelCompletedController>();
-	}
-
-	void Endless()
-	{
-		game = Make("Game").AddComponent<GameController>();
-		GameObject overlay = Make("GameOverOverlay");
-		Make("TextScoreNumber", overlay).AddComponent<Text>();
-		Make("TextBestNumber", overlay).AddComponent<Text>();
-		Make("endlessScore").AddComponent<Text>();
-		foreach (string name in new[] { "EndlessLevel5", "EndlessLevel21", "EndlessLevel6", "EndlessLevel17", "EndlessLevel31", "EndlessOpenCircleRotationPoint",
-				"EndlessLevel11", "EndlessLevel22", "EndlessLevel9", "EndlessLevel23", "EndlessLevel27", "EndlessMasterLevel" }) {
-			Make(name);
-		}
-		string[][] lanes = { new[] { "10-1-1", "10-1-2" }, new[] { "10-2-1" }, new[] { "10-3", "30-3" }, new[] { "20-4" }, new[] { "20-5-1", "20-5-2" }, new[] { "20-6", "10-6" } };
-		obstacles.Clear();
-		for (int i = 0; i < lanes.Length; i++) {
-			GameObject lane = Make("Lane" + (i + 1));
-			foreach (string name in lanes[i]) {
-				GameObject obstacle = Make(name, lane);
-				obstacle.AddComponent<Rotate>();
-				obstacles.Add(obstacle);
-			}
-		}
-	}
-
-	void StartLevel(int unlocked)
+	static void Boot(int unlocked = 1)
 	{
 		Engine.Reset();
 		if (unlocked > 1) PlayerPrefs.SetInt("highestUnlockedLevel", unlocked);
-		Managers();
-		Load("MasterLevel", Level);
+		Example.Boot();
+	}
+
+	void Load(string scene)
+	{
+		Application.LoadLevel(scene);
+		Frames(1);
+		game = GameObject.Find("Game")?.GetComponent<GameController>();
 	}
 
 	static bool Active(string name)
@@ -73,7 +28,8 @@ public class GameTests : Host
 	[Fact]
 	public void LevelStartBuildsTheLevelFromPrefabs()
 	{
-		StartLevel(1);
+		Boot();
+		Load("MasterLevel");
 		Assert.Null(GameObject.Find("Cameras(Clone)").transform.parent);
 		Transform root = game.transform;
 		Assert.Equal(1f, GameObject.Find("Background").transform.position.z);
@@ -90,8 +46,8 @@ public class GameTests : Host
 	[Fact]
 	public void LevelCreatorShowsTheTextsWithoutBuildingTheTemplate()
 	{
-		Managers();
-		Load("LevelCreator", Level);
+		Boot();
+		Load("LevelCreator");
 		Assert.Equal("0 / 5", TextOf("currentScore"));
 		Assert.Equal("Level 1", TextOf("levelNumber"));
 		Assert.False(Active("Player"));
@@ -100,8 +56,8 @@ public class GameTests : Host
 	[Fact]
 	public void EscapesAndAMissCompleteTheLevel()
 	{
-		StartLevel(1);
-		Engine.Scenes["LevelCompleted"] = LevelCompleted;
+		Boot();
+		Load("MasterLevel");
 		game.incrementScore();
 		game.incrementScore();
 		Assert.Equal("2 / 5", TextOf("currentScore"));
@@ -123,7 +79,8 @@ public class GameTests : Host
 	[Fact]
 	public void SetScoreLeavesOneEscapeToComplete()
 	{
-		StartLevel(1);
+		Boot();
+		Load("MasterLevel");
 		game.setScore();
 		game.incrementScore();
 		Assert.Contains("Analytics: levelCompleted", output.ToString());
@@ -132,10 +89,10 @@ public class GameTests : Host
 	[Fact]
 	public void LevelCompletedScreenShowsTheRunAndKeepsTheBestTime()
 	{
-		Managers();
+		Boot();
 		GameManager.instance.saveLastLevelTime(3.5f);
 		GameManager.instance.saveDeathCounterLastLevel(1);
-		Load("LevelCompleted", LevelCompleted);
+		Load("LevelCompleted");
 		Assert.Equal("Level 1 completed", TextOf("TextLevelCompleted"));
 		Assert.Equal("Level 2", TextOf("Label"));
 		Assert.Equal("00:03:500", TextOf("TextScoreResult"));
@@ -145,7 +102,7 @@ public class GameTests : Host
 		// A slower run shows its own time beside the best.
 		GameManager.instance.saveLastLevelTime(5.25f);
 		GameManager.instance.saveDeathCounterLastLevel(2);
-		Load("LevelCompleted", LevelCompleted);
+		Load("LevelCompleted");
 		Assert.Equal("00:05:250", TextOf("TextScoreResult"));
 		Assert.Equal("00:03:500", TextOf("TextBestResult"));
 		Assert.Equal("You missed 2 shots", TextOf("deathTimes"));
@@ -154,8 +111,8 @@ public class GameTests : Host
 	[Fact]
 	public void NoMoreLevelsLoadsEndlessMode()
 	{
-		Engine.Scenes["EndlessMode"] = Endless;
-		StartLevel(2);
+		Boot(2);
+		Load("MasterLevel");
 		Assert.Contains("Debug.Log: no more levels", output.ToString());
 		Assert.False(Active("Enemy"));
 		Frames(1);
@@ -166,9 +123,9 @@ public class GameTests : Host
 	public void HighestUnlockedLevelIsOnlyRaised()
 	{
 		PlayerPrefs.SetInt("highestUnlockedLevel", 3);
-		Managers();
+		Example.Boot();
 		GameManager.instance.saveHighestUnlockedLevel(2);
-		Managers();
+		Example.Boot();
 		Assert.Equal(3, GameManager.instance.getLevel());
 	}
 
@@ -177,7 +134,8 @@ public class GameTests : Host
 	{
 		foreach (int level in new[] { 1, 5, 6, 7, 11 }) {
 			output.GetStringBuilder().Clear();
-			StartLevel(level);
+			Boot(level);
+			Load("MasterLevel");
 			Assert.Equal(level == 6 || level == 11, output.ToString().Contains("RateMyApp: asked"));
 		}
 	}
@@ -185,7 +143,8 @@ public class GameTests : Host
 	[Fact]
 	public void SecondChancePopupShowsAndHides()
 	{
-		StartLevel(1);
+		Boot();
+		Load("MasterLevel");
 		game.ShowSecondChancePopup();
 		Assert.True(Active("secondChance"));
 		game.HideSecondChancePopup();
@@ -195,8 +154,8 @@ public class GameTests : Host
 	[Fact]
 	public void EndlessModeStartsWithLaneOneAndTheFirstLevel()
 	{
-		Managers();
-		Load("EndlessMode", Endless);
+		Boot();
+		Load("EndlessMode");
 		Assert.False(Active("GameOverOverlay"));
 		Assert.Equal("0", TextOf("endlessScore"));
 		Assert.True(Active("Lane1"));
@@ -206,14 +165,18 @@ public class GameTests : Host
 		Assert.False(Active("EndlessMasterLevel"));
 	}
 
+	static float Speed(string obstacle)
+	{
+		return GameObject.Find(obstacle).GetComponent<Rotate>().rotateSpeed;
+	}
+
 	[Fact]
 	public void EndlessProgressionTurnsOnLevelsLanesAndSpeeds()
 	{
-		Managers();
-		Load("EndlessMode", Endless);
+		Boot();
+		Load("EndlessMode");
 		game.randomizeObstacleRotationSpeeds();
-		Assert.NotEqual(-50f, obstacles[0].GetComponent<Rotate>().rotateSpeed);
-		Assert.Equal(-50f, obstacles[2].GetComponent<Rotate>().rotateSpeed);
+		Assert.NotEqual(-50f, Speed("10-1-1"));
 		string[] levels = { "EndlessLevel5", "EndlessLevel21", "EndlessLevel6" };
 		for (int score = 1; score <= 60; score++) {
 			game.incrementEndlessScore();
@@ -226,24 +189,28 @@ public class GameTests : Host
 			if (score >= 56) Assert.True(Active("Lane" + (score - 54)));
 		}
 		Assert.Equal("60", TextOf("endlessScore"));
+		// Lane 2 was off at the first randomizing, so its speed stayed.
+		Assert.Equal(-50f, Speed("10-2-1"));
 		game.randomizeObstacleRotationSpeeds();
-		foreach (GameObject obstacle in obstacles) {
-			float speed = obstacle.GetComponent<Rotate>().rotateSpeed;
-			Assert.True(speed >= -125 && speed <= -51 || speed >= 50 && speed <= 124, obstacle.name + " " + speed);
+		for (int lane = 1; lane <= 6; lane++) {
+			foreach (Transform obstacle in GameObject.Find("Lane" + lane).transform) {
+				float speed = Speed(obstacle.name);
+				Assert.True(speed >= -125 && speed <= -51 || speed >= 50 && speed <= 124, obstacle.name + " " + speed);
+			}
 		}
 	}
 
 	[Fact]
 	public void EndlessGameOverShowsScoreAndTheBestOfAllRuns()
 	{
-		Managers();
-		Load("EndlessMode", Endless);
+		Boot();
+		Load("EndlessMode");
 		for (int i = 0; i < 3; i++) game.incrementEndlessScore();
 		game.resetEndlessScore();
 		Assert.Equal("3", TextOf("TextScoreNumber"));
 		Assert.Equal("3", TextOf("TextBestNumber"));
 
-		Load("EndlessMode", Endless);
+		Load("EndlessMode");
 		game.incrementEndlessScore();
 		game.resetEndlessScore();
 		Assert.Equal("1", TextOf("TextScoreNumber"));

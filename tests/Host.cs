@@ -26,21 +26,6 @@ public class Host : IDisposable
 		Console.SetOut(console);
 	}
 
-	protected static GameObject Make(string name, GameObject parent = null)
-	{
-		GameObject o = new GameObject(name);
-		if (parent != null) o.transform.parent = parent.transform;
-		return o;
-	}
-
-	// Registers the layout, loads the scene and plays its first frame.
-	protected static void Load(string scene, Action layout)
-	{
-		Engine.Scenes[scene] = layout;
-		Application.LoadLevel(scene);
-		Engine.Frame(0.1f);
-	}
-
 	protected static void Frames(int count, float deltaTime = 0.1f)
 	{
 		for (int i = 0; i < count; i++) Engine.Frame(deltaTime);
