@@ -38,7 +38,6 @@ namespace UnityEngine
 				Scenes[level]();
 			}
 			time += deltaTime;
-			Time.time = (float)time;
 			Time.deltaTime = deltaTime;
 			List<MonoBehaviour> live = new List<MonoBehaviour>();
 			foreach (GameObject o in objects.ToArray()) {

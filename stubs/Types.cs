@@ -30,8 +30,6 @@ namespace UnityEngine
 			Vector3 step = target - current;
 			return step.magnitude <= maxDistanceDelta ? target : current + step.normalized * maxDistanceDelta;
 		}
-
-		public override string ToString() { return string.Format("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z); }
 	}
 
 	public struct Color
@@ -85,7 +83,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float time { get; internal set; }
 	}
 
 	public class WaitForSeconds

@@ -23,7 +23,7 @@ public class BehaviourTests : Host
 
 	static void Near(Vector3 expected, Vector3 actual)
 	{
-		Assert.True((expected - actual).magnitude < 0.1f, "expected " + expected + ", got " + actual);
+		Assert.True((expected - actual).magnitude < 0.1f);
 	}
 
 	[Fact]
