@@ -45,7 +45,7 @@ public class FadeInOut : MonoBehaviour {
 		// wait some time
 		yield return new WaitForSeconds(fadeInDelay);
 		// fade in
-		StartCoroutine("FadeIn", fadeInDelay);
+		StartCoroutine("FadeIn");
 	}
 
     IEnumerator FadeIn()
@@ -67,6 +67,6 @@ public class FadeInOut : MonoBehaviour {
         // wait some time
         yield return new WaitForSeconds(fadeOutDelay);
         // fade out
-        StartCoroutine("FadeOut", fadeOutDelay);
+        StartCoroutine("FadeOut");
     }
 }

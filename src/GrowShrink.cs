@@ -42,7 +42,7 @@ public class GrowShrink : MonoBehaviour {
         }
         yield return new WaitForSeconds(pauseShrink);
         // shrink
-        StartCoroutine("Shrink", pauseShrink);
+        StartCoroutine("Shrink");
     }
 
     IEnumerator Shrink()
@@ -61,6 +61,6 @@ public class GrowShrink : MonoBehaviour {
         }
         yield return new WaitForSeconds(pauseGrowth);
         // grow
-        StartCoroutine("Grow", pauseGrowth);
+        StartCoroutine("Grow");
     }
 }

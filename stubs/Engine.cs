@@ -242,12 +242,23 @@ namespace UnityEngine
 
 		public void StartCoroutine(string methodName)
 		{
-			StartCoroutine(methodName, null);
+			StartCoroutine(methodName, null, 0);
 		}
 
-		// Runs the coroutine up to its first yield at once.
 		public void StartCoroutine(string methodName, object value)
 		{
+			StartCoroutine(methodName, value, 1);
+		}
+
+		// Unlike a message, a coroutine starts only when given as many arguments as it takes;
+		// it then runs up to its first yield at once.
+		void StartCoroutine(string methodName, object value, int count)
+		{
+			int takes = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetParameters().Length;
+			if (takes != count) {
+				Console.WriteLine("Coroutine " + methodName + " of " + GetType().Name + " takes " + takes + " arguments, not " + count + "; it does not start.");
+				return;
+			}
 			Routine r = new Routine { owner = this, body = (IEnumerator)Call(methodName, value) };
 			Engine.routines.Add(r);
 			r.Step();
