@@ -34,7 +34,6 @@ public class LevelCompletedController : MonoBehaviour {
 		TimeSpan ts = TimeSpan.FromSeconds (time);
 		// Minutes is the 0-59 component, so whole hours are dropped; Milliseconds runs 0-999, so
 		// D2 pads only below 100: 75.5 s gives 01:15:500.
-		String s = String.Format("{0:D2}:{1:D2}:{2:D2}", ts.Minutes, ts.Seconds, ts.Milliseconds);
-		return s;
+		return String.Format("{0:D2}:{1:D2}:{2:D2}", ts.Minutes, ts.Seconds, ts.Milliseconds);
 	}
 }
